@@ -1,0 +1,276 @@
+// Stand-in for the outside control library's tree list view that src/Form1.cs imports, written
+// from Form1's calls alone. It draws a header, a row for each node whose parents are expanded and
+// a footer, and scrolls by whole rows.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Windows.Forms;
+using LidorSystems.IntegralUI.Style;
+
+namespace LidorSystems.IntegralUI.Lists
+{
+	public class TreeListView : Control, ISupportInitialize
+	{
+		const int RowHeight = 24, BandHeight = 22, Indent = 16;
+
+		VScrollBar vScroll = new VScrollBar();
+		// The rows in view order with their depths, and the visible columns with their left edges.
+		List<TreeListViewNode> rows = new List<TreeListViewNode>();
+		List<int> depths = new List<int>();
+		List<TreeListViewColumn> shown = new List<TreeListViewColumn>();
+		List<int> lefts = new List<int>();
+		TreeListViewNode selected;
+		VisualStyle visualStyle = VisualStyle.Vista;
+		bool useTheme = true;
+		int suspended;
+		bool laying;
+
+		public TreeListView()
+		{
+			SetStyle(ControlStyles.AllPaintingInWmPaint | ControlStyles.OptimizedDoubleBuffer |
+				ControlStyles.UserPaint | ControlStyles.ResizeRedraw, true);
+			BackColor = SystemColors.Window;
+			Columns = new ListCollection<TreeListViewColumn>(this);
+			Nodes = new ListCollection<TreeListViewNode>(this);
+			ContentPanel = new Panel();
+			ContentPanel.Paint += OnContentPaint;
+			ContentPanel.MouseDown += OnContentMouseDown;
+			ContentPanel.MouseWheel += OnContentMouseWheel;
+			MouseWheel += OnContentMouseWheel;
+			vScroll.ValueChanged += delegate { Relayout(); };
+			Controls.Add(ContentPanel);
+			Controls.Add(vScroll);
+		}
+
+		/// <summary>Holds the rows, under the header and over the footer.</summary>
+		public Panel ContentPanel { get; private set; }
+		public ListCollection<TreeListViewColumn> Columns { get; private set; }
+		public ListCollection<TreeListViewNode> Nodes { get; private set; }
+		public TreeListViewColumn SelectedColumn { get; set; }
+		public ImageList ImageList { get; set; }
+		public ImageList ColumnImageList { get; set; }
+		/// <summary>The images of a node that sets none of its own.</summary>
+		public int ImageIndex { get; set; }
+		public int SelectedImageIndex { get; set; }
+		public ScrollMode ScrollMode { get; set; }
+		public WatermarkImage WatermarkImage { get; set; }
+		public VisualStyle VisualStyle { get { return visualStyle; } set { visualStyle = value; Invalidate(); } }
+		public bool UseTheme { get { return useTheme; } set { useTheme = value; Invalidate(); } }
+		public event ObjectClickEventHandler ColumnClick;
+
+		public void BeginInit()
+		{
+			SuspendUpdate();
+		}
+
+		public void EndInit()
+		{
+			ResumeUpdate();
+		}
+
+		/// <summary>Holds layout and painting until ResumeUpdate.</summary>
+		public void SuspendUpdate()
+		{
+			suspended++;
+		}
+
+		public void ResumeUpdate()
+		{
+			if(suspended > 0)
+				suspended--;
+			Relayout();
+		}
+
+		/// <summary>Shows or hides each sub item's editor again.</summary>
+		public void UpdateControlVisibility()
+		{
+		}
+
+		protected override void OnResize(EventArgs e)
+		{
+			base.OnResize(e);
+			Relayout();
+		}
+
+		void AddRows(ListCollection<TreeListViewNode> nodes, int depth)
+		{
+			foreach(TreeListViewNode node in nodes)
+			{
+				rows.Add(node);
+				depths.Add(depth);
+				if(node.Expanded)
+					AddRows(node.Nodes, depth + 1);
+			}
+		}
+
+		/// <summary>Lays out the rows, columns and scroll bar again and repaints.</summary>
+		internal void Relayout()
+		{
+			if(suspended > 0 || laying)
+				return;
+			laying = true;
+			rows.Clear();
+			depths.Clear();
+			AddRows(Nodes, 0);
+			shown.Clear();
+			lefts.Clear();
+			int x = 0;
+			foreach(TreeListViewColumn column in Columns)
+			{
+				if(column.Visible)
+				{
+					shown.Add(column);
+					lefts.Add(x);
+					x += column.Width;
+				}
+			}
+
+			int rowsHeight = Math.Max(0, ClientSize.Height - 2 * BandHeight);
+			int page = Math.Max(1, rowsHeight / RowHeight);
+			vScroll.Visible = rows.Count > page;
+			int areaWidth = ClientSize.Width - (vScroll.Visible ? vScroll.Width : 0);
+			ContentPanel.SetBounds(0, BandHeight, areaWidth, rowsHeight);
+			vScroll.SetBounds(areaWidth, BandHeight, vScroll.Width, rowsHeight);
+			vScroll.LargeChange = page;
+			vScroll.Maximum = Math.Max(0, rows.Count - 1);
+			vScroll.Value = Math.Max(0, Math.Min(vScroll.Value, rows.Count - page));
+			laying = false;
+			Invalidate(true);
+		}
+
+		/// <summary>The index in shown of the column under x, or -1.</summary>
+		int ColumnAt(int x)
+		{
+			for(int k = 0; k < shown.Count; k++)
+			{
+				if(x >= lefts[k] && x < lefts[k] + shown[k].Width)
+					return k;
+			}
+			return -1;
+		}
+
+		Rectangle CellBounds(int row, int k)
+		{
+			return new Rectangle(lefts[k], (row - vScroll.Value) * RowHeight, shown[k].Width, RowHeight);
+		}
+
+		TreeListViewSubItem SubItemAt(TreeListViewNode node, int k)
+		{
+			int index = ((IList)Columns).IndexOf(shown[k]);
+			return index < node.SubItems.Count ? node.SubItems[index] : null;
+		}
+
+		void OnContentMouseDown(object sender, MouseEventArgs e)
+		{
+			Focus();
+			int row = vScroll.Value + e.Y / RowHeight, k = ColumnAt(e.X);
+			if(row >= rows.Count || k < 0)
+				return;
+			TreeListViewNode node = rows[row];
+			int glyph = lefts[k] + depths[row] * Indent;
+			if(k == 0 && node.Nodes.Count > 0 && e.X >= glyph && e.X < glyph + Indent)
+				node.Expanded = !node.Expanded;
+			else
+				selected = node;
+			Relayout();
+		}
+
+		void OnContentMouseWheel(object sender, MouseEventArgs e)
+		{
+			int last = Math.Max(0, vScroll.Maximum - vScroll.LargeChange + 1);
+			vScroll.Value = Math.Max(0, Math.Min(last, vScroll.Value - e.Delta / 40));
+		}
+
+		protected override void OnPaint(PaintEventArgs e)
+		{
+			base.OnPaint(e);
+			int footer = BandHeight + ContentPanel.Height;
+			PaintBand(e.Graphics, new Rectangle(0, 0, Width, BandHeight), string.Empty, HorizontalAlignment.Left);
+			PaintBand(e.Graphics, new Rectangle(0, footer, Width, BandHeight), string.Empty, HorizontalAlignment.Left);
+			for(int k = 0; k < shown.Count; k++)
+			{
+				PaintBand(e.Graphics, new Rectangle(lefts[k], 0, shown[k].Width, BandHeight),
+					shown[k].HeaderText, HorizontalAlignment.Left);
+				PaintBand(e.Graphics, new Rectangle(lefts[k], footer, shown[k].Width, BandHeight),
+					shown[k].FooterText, Align(shown[k]));
+			}
+		}
+
+		void PaintBand(Graphics g, Rectangle r, string text, HorizontalAlignment align)
+		{
+			g.FillRectangle(SystemBrushes.Control, r);
+			ControlPaint.DrawBorder3D(g, r, Border3DStyle.Raised);
+			DrawText(g, text, r, align, SystemColors.ControlText);
+		}
+
+		void OnContentPaint(object sender, PaintEventArgs e)
+		{
+			Graphics g = e.Graphics;
+			g.FillRectangle(SystemBrushes.Window, e.ClipRectangle);
+			for(int row = vScroll.Value; row < rows.Count && CellBounds(row, 0).Y < ContentPanel.Height; row++)
+			{
+				for(int k = 0; k < shown.Count; k++)
+					PaintCell(g, row, k, CellBounds(row, k));
+			}
+		}
+
+		void PaintCell(Graphics g, int row, int k, Rectangle cell)
+		{
+			TreeListViewNode node = rows[row];
+			bool isSelected = node == selected;
+			g.FillRectangle(isSelected ? SystemBrushes.Highlight : SystemBrushes.Window, cell);
+			g.DrawRectangle(SystemPens.ControlLight, cell.X, cell.Y, cell.Width - 1, cell.Height - 1);
+			Rectangle content = cell;
+			if(k == 0)
+			{
+				// The first column carries the tree: indent, expand glyph and the node's image.
+				int x = cell.X + depths[row] * Indent;
+				if(node.Nodes.Count > 0)
+				{
+					Rectangle box = new Rectangle(x + 4, cell.Y + RowHeight / 2 - 4, 8, 8);
+					g.FillRectangle(SystemBrushes.Window, box);
+					g.DrawRectangle(SystemPens.ControlDark, box);
+					g.DrawLine(SystemPens.ControlText, box.X + 2, box.Y + 4, box.Right - 2, box.Y + 4);
+					if(!node.Expanded)
+						g.DrawLine(SystemPens.ControlText, box.X + 4, box.Y + 2, box.X + 4, box.Bottom - 2);
+				}
+				x += Indent;
+				int image = isSelected ? node.SelectedImageIndex : node.ImageIndex;
+				if(image < 0)
+					image = isSelected ? SelectedImageIndex : ImageIndex;
+				if(ImageList != null && image >= 0 && image < ImageList.Images.Count)
+				{
+					ImageList.Draw(g, x, cell.Y + (RowHeight - ImageList.ImageSize.Height) / 2, image);
+					x += ImageList.ImageSize.Width + 2;
+				}
+				content = Rectangle.FromLTRB(x, cell.Top, Math.Max(x, cell.Right), cell.Bottom);
+			}
+			TreeListViewSubItem item = SubItemAt(node, k);
+			if(item == null)
+				return;
+			HorizontalAlignment align = Align(shown[k]);
+			if(item.Image != null)
+			{
+				int x = align == HorizontalAlignment.Left ? content.X + 2 : align == HorizontalAlignment.Right ?
+					content.Right - item.Image.Width - 2 : content.X + (content.Width - item.Image.Width) / 2;
+				g.DrawImage(item.Image, x, content.Y + (RowHeight - item.Image.Height) / 2);
+			}
+			DrawText(g, item.Text, content, align, isSelected ? SystemColors.HighlightText : SystemColors.WindowText);
+		}
+
+		static HorizontalAlignment Align(TreeListViewColumn column)
+		{
+			return column.StyleFromParent ? HorizontalAlignment.Left : column.FormatStyle.ContentAlign;
+		}
+
+		void DrawText(Graphics g, string text, Rectangle r, HorizontalAlignment align, Color color)
+		{
+			TextFormatFlags flags = TextFormatFlags.VerticalCenter | TextFormatFlags.SingleLine | TextFormatFlags.EndEllipsis |
+				(align == HorizontalAlignment.Center ? TextFormatFlags.HorizontalCenter :
+				align == HorizontalAlignment.Right ? TextFormatFlags.Right : TextFormatFlags.Left);
+			TextRenderer.DrawText(g, text, Font, r, color, flags);
+		}
+	}
+}
