@@ -1,6 +1,6 @@
 // Stand-in for the outside control library's tree list view that src/Form1.cs imports, written
 // from Form1's calls alone. It draws a header, a row for each node whose parents are expanded and
-// a footer, and scrolls by whole rows.
+// a footer, scrolls by whole rows, and hosts each sub item's editor over its cell.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -22,6 +22,7 @@ namespace LidorSystems.IntegralUI.Lists
 		List<TreeListViewColumn> shown = new List<TreeListViewColumn>();
 		List<int> lefts = new List<int>();
 		TreeListViewNode selected;
+		TreeListViewSubItem clicked;
 		VisualStyle visualStyle = VisualStyle.Vista;
 		bool useTheme = true;
 		int suspended;
@@ -38,6 +39,8 @@ namespace LidorSystems.IntegralUI.Lists
 			ContentPanel.Paint += OnContentPaint;
 			ContentPanel.MouseDown += OnContentMouseDown;
 			ContentPanel.MouseWheel += OnContentMouseWheel;
+			ContentPanel.MouseMove += delegate { UpdateControlVisibility(); };
+			ContentPanel.MouseLeave += delegate { UpdateControlVisibility(); };
 			MouseWheel += OnContentMouseWheel;
 			vScroll.ValueChanged += delegate { Relayout(); };
 			Controls.Add(ContentPanel);
@@ -86,6 +89,11 @@ namespace LidorSystems.IntegralUI.Lists
 		/// <summary>Shows or hides each sub item's editor again.</summary>
 		public void UpdateControlVisibility()
 		{
+			if(suspended > 0 || laying)
+				return;
+			laying = true;
+			PlaceControls();
+			laying = false;
 		}
 
 		protected override void OnResize(EventArgs e)
@@ -136,8 +144,83 @@ namespace LidorSystems.IntegralUI.Lists
 			vScroll.LargeChange = page;
 			vScroll.Maximum = Math.Max(0, rows.Count - 1);
 			vScroll.Value = Math.Max(0, Math.Min(vScroll.Value, rows.Count - page));
+			PlaceControls();
 			laying = false;
 			Invalidate(true);
+		}
+
+		/// <summary>One past the last row in view.</summary>
+		int EndRow()
+		{
+			return Math.Min(rows.Count, vScroll.Value + (ContentPanel.Height + RowHeight - 1) / RowHeight);
+		}
+
+		/// <summary>
+		/// Hosts every node's editors in ContentPanel and shows each over its cell as its column's
+		/// ContentControlVisibility says. Editors of nodes that have left the tree leave the panel.
+		/// </summary>
+		void PlaceControls()
+		{
+			Dictionary<Control, Rectangle> placed = new Dictionary<Control, Rectangle>();
+			Point pointer = ContentPanel.PointToClient(Cursor.Position);
+			for(int row = vScroll.Value; row < EndRow(); row++)
+			{
+				for(int k = 0; k < shown.Count; k++)
+				{
+					TreeListViewSubItem item = SubItemAt(rows[row], k);
+					Rectangle cell = CellBounds(row, k);
+					ContentControlVisibility mode = shown[k].ContentControlVisibility;
+					if(item != null && item.Control != null && shown[k].ContentType == ColumnContentType.Control &&
+						(mode == ContentControlVisibility.AlwaysVisible || mode == ContentControlVisibility.OnClicked && item == clicked ||
+						mode == ContentControlVisibility.OnHovered && (cell.Contains(pointer) || item.Control.ContainsFocus)))
+						placed[item.Control] = cell;
+				}
+			}
+			List<Control> hosted = new List<Control>();
+			CollectControls(Nodes, hosted);
+			foreach(Control control in hosted)
+			{
+				if(control.Parent != ContentPanel)
+				{
+					ContentPanel.Controls.Add(control);
+					control.MouseLeave += OnEditorLeave;
+					control.Leave += OnEditorLeave;
+				}
+				Rectangle cell;
+				if(placed.TryGetValue(control, out cell))
+					control.Bounds = cell;
+				control.Visible = placed.ContainsKey(control);
+			}
+			foreach(Control control in new ArrayList(ContentPanel.Controls))
+			{
+				if(!hosted.Contains(control))
+				{
+					ContentPanel.Controls.Remove(control);
+					control.MouseLeave -= OnEditorLeave;
+					control.Leave -= OnEditorLeave;
+				}
+			}
+		}
+
+		void CollectControls(ListCollection<TreeListViewNode> nodes, List<Control> hosted)
+		{
+			foreach(TreeListViewNode node in nodes)
+			{
+				foreach(TreeListViewSubItem item in node.SubItems)
+				{
+					if(item.Control != null)
+						hosted.Add(item.Control);
+				}
+				CollectControls(node.Nodes, hosted);
+			}
+		}
+
+		/// <summary>An editor the pointer or the focus has left: a clicked one is done.</summary>
+		void OnEditorLeave(object sender, EventArgs e)
+		{
+			if(clicked != null && clicked.Control == sender && !clicked.Control.ContainsFocus)
+				clicked = null;
+			UpdateControlVisibility();
 		}
 
 		/// <summary>The index in shown of the column under x, or -1.</summary>
@@ -173,8 +256,13 @@ namespace LidorSystems.IntegralUI.Lists
 			if(k == 0 && node.Nodes.Count > 0 && e.X >= glyph && e.X < glyph + Indent)
 				node.Expanded = !node.Expanded;
 			else
+			{
 				selected = node;
+				clicked = SubItemAt(node, k);
+			}
 			Relayout();
+			if(clicked != null && clicked.Control != null && clicked.Control.Visible)
+				clicked.Control.Focus();
 		}
 
 		void OnContentMouseWheel(object sender, MouseEventArgs e)
@@ -209,7 +297,7 @@ namespace LidorSystems.IntegralUI.Lists
 		{
 			Graphics g = e.Graphics;
 			g.FillRectangle(SystemBrushes.Window, e.ClipRectangle);
-			for(int row = vScroll.Value; row < rows.Count && CellBounds(row, 0).Y < ContentPanel.Height; row++)
+			for(int row = vScroll.Value; row < EndRow(); row++)
 			{
 				for(int k = 0; k < shown.Count; k++)
 					PaintCell(g, row, k, CellBounds(row, k));

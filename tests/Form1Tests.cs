@@ -1,5 +1,7 @@
 using System;
+using System.Globalization;
 using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
 using IntegralUITreeListViewControls;
 using LidorSystems.IntegralUI.Lists;
@@ -17,6 +19,7 @@ namespace Form1Tests
 
 		public Form1Tests()
 		{
+			Thread.CurrentThread.CurrentCulture = CultureInfo.InvariantCulture;
 			form.Show();
 			Application.DoEvents();
 			tree = (TreeListView)form.Controls[0];
@@ -30,6 +33,27 @@ namespace Form1Tests
 		MenuItem Menu(int top, int item)
 		{
 			return form.Menu.MenuItems[top].MenuItems[item];
+		}
+
+		MenuItem ColumnMenu(int item, int subItem)
+		{
+			ContextMenu menu = (ContextMenu)typeof(Form1).GetField("contextMenuColumns",
+				BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+			return subItem < 0 ? menu.MenuItems[item] : menu.MenuItems[item].MenuItems[subItem];
+		}
+
+		TreeListViewNode Order(int customer, int order)
+		{
+			return tree.Nodes[customer].Nodes[order];
+		}
+
+		/// <summary>Checks the cell, then rebuilds the nodes from the stored orders through Fixed Type and checks again.</summary>
+		void AssertKeptThroughRebuild(int customer, int order, int column, string text)
+		{
+			Assert.Equal(text, Order(customer, order).SubItems[column].Text);
+			tree.SelectedColumn = tree.Columns[0];
+			ColumnMenu(1, 0).PerformClick();
+			Assert.Equal(text, Order(customer, order).SubItems[column].Text);
 		}
 
 		[Fact]
@@ -56,6 +80,39 @@ namespace Form1Tests
 			Assert.Equal("Piccolo und mehr", tree.Nodes[0].SubItems[0].Text);
 			Assert.NotNull(tree.Nodes[8].SubItems[7].Image);
 			Assert.Equal((3058.34).ToString(), tree.Columns[4].FooterText);
+		}
+
+		[Fact]
+		public void OrderDatePickerEditsTheOrder()
+		{
+			((DateTimePicker)Order(4, 1).SubItems[1].Control).Value = new DateTime(2008, 2, 29);
+			AssertKeptThroughRebuild(4, 1, 1, "29 Feb 2008");
+		}
+
+		[Fact]
+		public void ShippedDatePickerEditsTheOrder()
+		{
+			Menu(1, 1).PerformClick();
+			Assert.True(tree.Columns[2].Visible);
+			((DateTimePicker)Order(7, 2).SubItems[2].Control).Value = new DateTime(2007, 11, 3);
+			AssertKeptThroughRebuild(7, 2, 2, "03 Nov 2007");
+		}
+
+		[Fact]
+		public void ShipViaChoiceEditsTheOrder()
+		{
+			ComboBox box = (ComboBox)Order(0, 0).SubItems[3].Control;
+			box.SelectedIndex = 2;
+			typeof(ComboBox).GetMethod("OnSelectionChangeCommitted", BindingFlags.NonPublic | BindingFlags.Instance)
+				.Invoke(box, new object[] { EventArgs.Empty });
+			AssertKeptThroughRebuild(0, 0, 3, "United Package");
+		}
+
+		[Fact]
+		public void FreightBoxEditsTheOrder()
+		{
+			((NumericUpDown)Order(6, 1).SubItems[4].Control).Value = 12.75m;
+			AssertKeptThroughRebuild(6, 1, 4, "$12.75");
 		}
 
 		[Fact]
