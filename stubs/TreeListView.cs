@@ -1,11 +1,13 @@
 // Stand-in for the outside control library's tree list view that src/Form1.cs imports, written
 // from Form1's calls alone. It draws a header, a row for each node whose parents are expanded and
-// a footer, scrolls by whole rows, and hosts each sub item's editor over its cell.
+// a footer in its visual style, scrolls by whole rows, hosts each sub item's editor over its cell,
+// keeps fixed columns in place, resizes a column by its header's edge and reports header clicks.
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
+using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 using LidorSystems.IntegralUI.Style;
 
@@ -15,12 +17,23 @@ namespace LidorSystems.IntegralUI.Lists
 	{
 		const int RowHeight = 24, BandHeight = 22, Indent = 16;
 
+		// Per visual style: the top and bottom colors of the header and footer, and their edge.
+		static readonly Color[,] bandColors = {
+			{ SystemColors.ControlLightLight, SystemColors.Control, SystemColors.ControlDark },
+			{ Color.White, Color.FromArgb(226, 222, 205), Color.FromArgb(249, 177, 25) },
+			{ Color.White, Color.FromArgb(214, 229, 245), Color.FromArgb(132, 165, 205) } };
+
 		VScrollBar vScroll = new VScrollBar();
+		HScrollBar hScroll = new HScrollBar();
 		// The rows in view order with their depths, and the visible columns with their left edges.
 		List<TreeListViewNode> rows = new List<TreeListViewNode>();
 		List<int> depths = new List<int>();
 		List<TreeListViewColumn> shown = new List<TreeListViewColumn>();
 		List<int> lefts = new List<int>();
+		// Unfixed columns show between these two edges.
+		int middleLeft, middleRight;
+		TreeListViewColumn resizing;
+		int resizeOrigin;
 		TreeListViewNode selected;
 		TreeListViewSubItem clicked;
 		VisualStyle visualStyle = VisualStyle.Vista;
@@ -43,8 +56,11 @@ namespace LidorSystems.IntegralUI.Lists
 			ContentPanel.MouseLeave += delegate { UpdateControlVisibility(); };
 			MouseWheel += OnContentMouseWheel;
 			vScroll.ValueChanged += delegate { Relayout(); };
+			hScroll.ValueChanged += delegate { Relayout(); };
+			hScroll.SmallChange = Indent;
 			Controls.Add(ContentPanel);
 			Controls.Add(vScroll);
+			Controls.Add(hScroll);
 		}
 
 		/// <summary>Holds the rows, under the header and over the footer.</summary>
@@ -113,7 +129,10 @@ namespace LidorSystems.IntegralUI.Lists
 			}
 		}
 
-		/// <summary>Lays out the rows, columns and scroll bar again and repaints.</summary>
+		/// <summary>
+		/// Lays out the rows, the columns (Left-fixed, unfixed, then Right-fixed against the right
+		/// edge) and the scroll bars again, and repaints.
+		/// </summary>
 		internal void Relayout()
 		{
 			if(suspended > 0 || laying)
@@ -124,23 +143,45 @@ namespace LidorSystems.IntegralUI.Lists
 			AddRows(Nodes, 0);
 			shown.Clear();
 			lefts.Clear();
-			int x = 0;
-			foreach(TreeListViewColumn column in Columns)
+			// Widths indexed by ColumnFixedType: unfixed, Left, Right.
+			int[] widths = new int[3];
+			foreach(ColumnFixedType fix in new ColumnFixedType[] { ColumnFixedType.Left, ColumnFixedType.None, ColumnFixedType.Right })
 			{
-				if(column.Visible)
+				foreach(TreeListViewColumn column in Columns)
 				{
-					shown.Add(column);
-					lefts.Add(x);
-					x += column.Width;
+					if(column.Visible && column.Fixed == fix)
+					{
+						shown.Add(column);
+						widths[(int)fix] += column.Width;
+					}
 				}
 			}
 
 			int rowsHeight = Math.Max(0, ClientSize.Height - 2 * BandHeight);
-			int page = Math.Max(1, rowsHeight / RowHeight);
-			vScroll.Visible = rows.Count > page;
+			vScroll.Visible = rows.Count * RowHeight > rowsHeight;
 			int areaWidth = ClientSize.Width - (vScroll.Visible ? vScroll.Width : 0);
+			hScroll.Visible = widths[0] + widths[1] + widths[2] > areaWidth;
+			if(hScroll.Visible)
+			{
+				rowsHeight = Math.Max(0, rowsHeight - hScroll.Height);
+				vScroll.Visible = rows.Count * RowHeight > rowsHeight;
+				areaWidth = ClientSize.Width - (vScroll.Visible ? vScroll.Width : 0);
+			}
+			int page = Math.Max(1, rowsHeight / RowHeight);
 			ContentPanel.SetBounds(0, BandHeight, areaWidth, rowsHeight);
 			vScroll.SetBounds(areaWidth, BandHeight, vScroll.Width, rowsHeight);
+			hScroll.SetBounds(0, 2 * BandHeight + rowsHeight, areaWidth, hScroll.Height);
+			middleLeft = widths[(int)ColumnFixedType.Left];
+			middleRight = Math.Max(middleLeft, areaWidth - widths[(int)ColumnFixedType.Right]);
+			hScroll.LargeChange = Math.Max(1, middleRight - middleLeft);
+			hScroll.Maximum = Math.Max(0, widths[0] - 1);
+			hScroll.Value = Math.Max(0, Math.Min(hScroll.Value, widths[0] - hScroll.LargeChange));
+			int[] next = { middleLeft - hScroll.Value, 0, middleRight };
+			foreach(TreeListViewColumn column in shown)
+			{
+				lefts.Add(next[(int)column.Fixed]);
+				next[(int)column.Fixed] += column.Width;
+			}
 			vScroll.LargeChange = page;
 			vScroll.Maximum = Math.Max(0, rows.Count - 1);
 			vScroll.Value = Math.Max(0, Math.Min(vScroll.Value, rows.Count - page));
@@ -169,8 +210,10 @@ namespace LidorSystems.IntegralUI.Lists
 				{
 					TreeListViewSubItem item = SubItemAt(rows[row], k);
 					Rectangle cell = CellBounds(row, k);
+					if(shown[k].Fixed == ColumnFixedType.None)
+						cell.Intersect(new Rectangle(middleLeft, cell.Y, middleRight - middleLeft, cell.Height));
 					ContentControlVisibility mode = shown[k].ContentControlVisibility;
-					if(item != null && item.Control != null && shown[k].ContentType == ColumnContentType.Control &&
+					if(item != null && item.Control != null && cell.Width > 0 && shown[k].ContentType == ColumnContentType.Control &&
 						(mode == ContentControlVisibility.AlwaysVisible || mode == ContentControlVisibility.OnClicked && item == clicked ||
 						mode == ContentControlVisibility.OnHovered && (cell.Contains(pointer) || item.Control.ContainsFocus)))
 						placed[item.Control] = cell;
@@ -223,15 +266,69 @@ namespace LidorSystems.IntegralUI.Lists
 			UpdateControlVisibility();
 		}
 
-		/// <summary>The index in shown of the column under x, or -1.</summary>
+		/// <summary>The indexes in shown, unfixed columns first, so that the fixed ones cover them.</summary>
+		IEnumerable<int> PaintOrder()
+		{
+			for(int pass = 0; pass < 2; pass++)
+			{
+				for(int k = 0; k < shown.Count; k++)
+				{
+					if((shown[k].Fixed == ColumnFixedType.None) == (pass == 0))
+						yield return k;
+				}
+			}
+		}
+
+		/// <summary>The index in shown of the column on top at x, or -1.</summary>
 		int ColumnAt(int x)
 		{
-			for(int k = 0; k < shown.Count; k++)
+			int found = -1;
+			foreach(int k in PaintOrder())
 			{
 				if(x >= lefts[k] && x < lefts[k] + shown[k].Width)
-					return k;
+					found = k;
 			}
-			return -1;
+			return found;
+		}
+
+		/// <summary>The index in shown of the column whose header edge is under the pointer and may be dragged, or -1.</summary>
+		int EdgeAt(MouseEventArgs e)
+		{
+			int found = -1;
+			foreach(int k in PaintOrder())
+			{
+				if(e.Y < BandHeight && Math.Abs(lefts[k] + shown[k].Width - e.X) <= 3)
+					found = k;
+			}
+			return found >= 0 && !shown[found].FixedWidth ? found : -1;
+		}
+
+		protected override void OnMouseDown(MouseEventArgs e)
+		{
+			base.OnMouseDown(e);
+			int k = e.Y < BandHeight ? ColumnAt(e.X) : -1, edge = EdgeAt(e);
+			if(e.Button == MouseButtons.Left && edge >= 0)
+			{
+				resizing = shown[edge];
+				resizeOrigin = e.X - resizing.Width;
+			}
+			else if(k >= 0 && ColumnClick != null)
+				ColumnClick(this, new ObjectClickEventArgs(shown[k], e.Button, e.Location));
+		}
+
+		protected override void OnMouseMove(MouseEventArgs e)
+		{
+			base.OnMouseMove(e);
+			if(resizing != null)
+				resizing.Width = Math.Max(8, e.X - resizeOrigin);
+			else
+				Cursor = EdgeAt(e) >= 0 ? Cursors.VSplit : Cursors.Default;
+		}
+
+		protected override void OnMouseUp(MouseEventArgs e)
+		{
+			base.OnMouseUp(e);
+			resizing = null;
 		}
 
 		Rectangle CellBounds(int row, int k)
@@ -242,7 +339,7 @@ namespace LidorSystems.IntegralUI.Lists
 		TreeListViewSubItem SubItemAt(TreeListViewNode node, int k)
 		{
 			int index = ((IList)Columns).IndexOf(shown[k]);
-			return index < node.SubItems.Count ? node.SubItems[index] : null;
+			return index >= 0 && index < node.SubItems.Count ? node.SubItems[index] : null;
 		}
 
 		void OnContentMouseDown(object sender, MouseEventArgs e)
@@ -274,10 +371,12 @@ namespace LidorSystems.IntegralUI.Lists
 		protected override void OnPaint(PaintEventArgs e)
 		{
 			base.OnPaint(e);
+			if(suspended > 0)
+				return;
 			int footer = BandHeight + ContentPanel.Height;
 			PaintBand(e.Graphics, new Rectangle(0, 0, Width, BandHeight), string.Empty, HorizontalAlignment.Left);
 			PaintBand(e.Graphics, new Rectangle(0, footer, Width, BandHeight), string.Empty, HorizontalAlignment.Left);
-			for(int k = 0; k < shown.Count; k++)
+			foreach(int k in PaintOrder())
 			{
 				PaintBand(e.Graphics, new Rectangle(lefts[k], 0, shown[k].Width, BandHeight),
 					shown[k].HeaderText, HorizontalAlignment.Left);
@@ -288,8 +387,21 @@ namespace LidorSystems.IntegralUI.Lists
 
 		void PaintBand(Graphics g, Rectangle r, string text, HorizontalAlignment align)
 		{
-			g.FillRectangle(SystemBrushes.Control, r);
-			ControlPaint.DrawBorder3D(g, r, Border3DStyle.Raised);
+			int style = (int)VisualStyle;
+			if(r.Width <= 0)
+				return;
+			// A theme paints a gradient; without one the band is flat.
+			using(Brush brush = UseTheme ? (Brush)new LinearGradientBrush(r, bandColors[style, 0], bandColors[style, 1], 90f) :
+				new SolidBrush(bandColors[style, 1]))
+				g.FillRectangle(brush, r);
+			if(VisualStyle == VisualStyle.Classic)
+				ControlPaint.DrawBorder3D(g, r, Border3DStyle.Raised);
+			else
+			{
+				using(Pen pen = new Pen(bandColors[style, 2], VisualStyle == VisualStyle.XP ? 3 : 1))
+					g.DrawLine(pen, r.Left, r.Bottom - 2, r.Right, r.Bottom - 2);
+				g.DrawLine(SystemPens.ControlDark, r.Right - 1, r.Top + 3, r.Right - 1, r.Bottom - 4);
+			}
 			DrawText(g, text, r, align, SystemColors.ControlText);
 		}
 
@@ -297,9 +409,11 @@ namespace LidorSystems.IntegralUI.Lists
 		{
 			Graphics g = e.Graphics;
 			g.FillRectangle(SystemBrushes.Window, e.ClipRectangle);
+			if(suspended > 0)
+				return;
 			for(int row = vScroll.Value; row < EndRow(); row++)
 			{
-				for(int k = 0; k < shown.Count; k++)
+				foreach(int k in PaintOrder())
 					PaintCell(g, row, k, CellBounds(row, k));
 			}
 		}
