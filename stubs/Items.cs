@@ -171,7 +171,7 @@ namespace LidorSystems.IntegralUI.Lists
 		}
 
 		public ListCollection<TreeListViewNode> Nodes { get; private set; }
-		/// <summary>One a column, at the column's position in Columns.</summary>
+		/// <summary>One per column, at the column's position in Columns.</summary>
 		public ListCollection<TreeListViewSubItem> SubItems { get; private set; }
 		public int ImageIndex { get; set; }
 		public int SelectedImageIndex { get; set; }
