@@ -1051,7 +1051,7 @@ namespace IntegralUITreeListViewControls
 						// Each editor's Tag points back to its sub item, so a handler can reach
 						// the cell text and, through that cell's Tag, the order row.
 						box.Tag = subItem;
-						box.Value = Convert.ToDateTime(_orders[row].OrderDate);
+						box.Value = _orders[row].OrderDate;
 						// Removing before adding keeps exactly one subscription per handler. On a
 						// freshly created control the removals do nothing. Value is set before the
 						// handlers are attached, so setting it up does not fire a change.
@@ -1068,7 +1068,7 @@ namespace IntegralUITreeListViewControls
 						box = new DateTimePicker();
 						box.Format = DateTimePickerFormat.Short;
 						box.Tag = subItem;
-						box.Value = Convert.ToDateTime(_orders[row].ShippedDate);
+						box.Value = _orders[row].ShippedDate;
 						box.GotFocus -= new EventHandler(OnCtrlGotFocus);
 						box.ValueChanged -= new EventHandler(OnShippedDateChanged);
 						box.GotFocus += new EventHandler(OnCtrlGotFocus);
